@@ -1,0 +1,34 @@
+using System.Xml.Serialization;
+
+namespace Galsavo.Packaging.Mmk.Csv
+{
+	/// <summary>
+	/// InfomationエレメントのCSVエレメント
+	/// </summary>
+	public class XmlCsv
+	{
+		/// <summary>
+		/// 参照名を取得設定
+		/// </summary>
+		[XmlAttribute]
+		public string Name { get; set; }
+
+		/// <summary>
+		/// タイトルを取得設定
+		/// </summary>
+		[XmlAttribute]
+		public string Title { get; set; }
+
+		/// <summary>
+		/// 参照ID
+		/// </summary>
+		[XmlAttribute]
+		public string Source { get; set; }
+
+		/// <summary>
+		/// CSVの文字エンコード種類
+		/// </summary>
+		[XmlAttribute]
+		public EncodeType Encode { get; set; }
+	}
+}

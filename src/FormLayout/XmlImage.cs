@@ -1,0 +1,142 @@
+using System;
+using System.IO.Packaging;
+using System.Windows;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace Galsavo.Packaging.Mmk.FormLayout
+{
+    /// <summary>
+    /// An image placed on a form layout; each geometry is kept both as a WPF value and as its
+    /// serialized string so the two never drift apart.
+    /// </summary>
+    public class XmlImage : CloneableBase
+    {
+        [XmlAttribute("TargetRegion")]
+        public RegionType TargetRegion { get; set; }
+
+        /// <summary>
+        /// Backing value and string start out of step: the string stays empty until a setter runs,
+        /// so an untouched image serializes an empty CutRect attribute.
+        /// </summary>
+        Rect tempCutRect = new Rect(0, 0, 0, 0);
+        string strCutRect = "";
+
+        [XmlIgnore]
+        public Rect CutRect
+        {
+            get { return tempCutRect; }
+            set 
+            { 
+                tempCutRect = value;
+                // Rect.ToString uses the current culture's list separator, while the string setter
+                // below always splits on a comma.
+                strCutRect = tempCutRect.ToString();
+            }
+        }
+
+        [XmlAttribute("CutRect")]
+        public string CutRect_
+        {
+            get { return strCutRect; }
+            // Expects four comma-separated numbers, X,Y,Width,Height, for example "10,20,100,50";
+            // fewer parts throw IndexOutOfRangeException and non-numbers throw FormatException.
+            set 
+            { 
+                strCutRect = value;
+                string[] ary = strCutRect.Split(',');
+                // Double.Parse uses the current culture, so the decimal separator read back
+                // depends on the machine's culture.
+                tempCutRect.X = Double.Parse(ary[0]);
+                tempCutRect.Y = Double.Parse(ary[1]);
+                tempCutRect.Width = Double.Parse(ary[2]);
+                tempCutRect.Height = Double.Parse(ary[3]);
+            }
+        }
+
+        [XmlAttribute("PastingType")]
+        public PastingType PastingType { get; set; }
+
+        /// <summary>
+        /// Offset serializes as "X,Y", for example "5,7"; an untouched offset writes an empty
+        /// string.
+        /// </summary>
+        Point tempPoint = new Point(0, 0);
+        string strPoint = "";
+
+        [XmlIgnore]
+        public Point Offset
+        {
+            get { return tempPoint; }
+            set 
+            { 
+                tempPoint = value;
+                strPoint = tempPoint.ToString();
+            }
+        }
+        [XmlAttribute("Offset")]
+        public string Offset_
+        {
+            get { return strPoint; }
+            set 
+            { 
+                // Needs at least two comma-separated parts; parts after the second are ignored.
+                strPoint = value;
+                string[] ary = strPoint.Split(',');
+                tempPoint.X = Double.Parse(ary[0]);
+                tempPoint.Y = Double.Parse(ary[1]);
+            }
+        }
+
+        Rect tempPasteRect = new Rect(0, 0, 0, 0);
+        string strPasteRect = "";
+
+        [XmlIgnore]
+        public Rect PasteRect
+        {
+            get { return tempPasteRect; }
+            set 
+            {
+                tempPasteRect = value;
+                strPasteRect = tempPasteRect.ToString();
+            }
+        }
+
+        [XmlAttribute("PasteRect")]
+        public string PasteRect_
+        {
+            get { return strPasteRect; }
+            // Same four-part format as CutRect_; the string is stored before parsing, so a parse
+            // failure leaves it out of step with PasteRect.
+            set 
+            {
+                strPasteRect = value;
+                string[] ary = strPasteRect.Split(',');
+                tempPasteRect.X = Double.Parse(ary[0]);
+                tempPasteRect.Y = Double.Parse(ary[1]);
+                tempPasteRect.Width = Double.Parse(ary[2]);
+                tempPasteRect.Height = Double.Parse(ary[3]);
+            }
+        }
+
+        [XmlElement("Reference")]
+        public Galsavo.Packaging.Mmk.Pdf.XmlReference Reference { get; set; }
+
+        public XmlImage()
+        {
+            // Reference is created here so OnClone can clone it without a null check.
+            this.TargetRegion = RegionType.Unknown;
+            this.Reference = new Galsavo.Packaging.Mmk.Pdf.XmlReference();
+        }
+
+        /// <summary>
+        /// Deep-copies Reference so the clone and the source do not share one reference object.
+        /// </summary>
+        protected override object OnClone(object obj)
+        {
+            (obj as XmlImage).Reference = (Mmk.Pdf.XmlReference)this.Reference.Clone();
+
+            return (obj as XmlImage);
+        }
+    }
+}
