@@ -6,7 +6,6 @@ using System.Text;
 using System.IO;
 using System.IO.Packaging;
 using System.Runtime.InteropServices;
-using Galsavo.Packaging.Mmk.Schema;
 
 namespace Galsavo.Packaging.Mmk
 {

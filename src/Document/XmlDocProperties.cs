@@ -49,8 +49,8 @@ namespace Galsavo.Packaging.Mmk.Document
         {
             this.EnvelopeSize = PaperSize.Default;
             this.EnclosureSize = PaperSize.Default;
-            this.EnvelopeTray = Document.InputTrayType.Auto;
-            this.EnclosureTray = Document.InputTrayType.Auto;
+            this.EnvelopeTray = InputTrayType.Auto;
+            this.EnclosureTray = InputTrayType.Auto;
             this.MediaType = Document.MediaType.Any;
             this.EnclosureDuplex = Document.DuplexType.Simplex;
             this.DocPattern = Document.DocPatternType.VariableMail;

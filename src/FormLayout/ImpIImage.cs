@@ -64,7 +64,7 @@ namespace Galsavo.Packaging.Mmk.FormLayout
         /// <summary>
         /// 画像内の切り抜き領域を取得または設定します。
         /// </summary>
-        public System.Windows.Rect CutRect
+        public Rect CutRect
         {
             get
             {
@@ -122,7 +122,7 @@ namespace Galsavo.Packaging.Mmk.FormLayout
         /// <summary>
         /// 要素の貼り付け原点からのオフセットを取得または設定します。
         /// </summary>
-        public System.Windows.Point Offset
+        public Point Offset
         {
             get
             {
@@ -152,7 +152,7 @@ namespace Galsavo.Packaging.Mmk.FormLayout
         /// 要素の貼り付け先となる矩形領域を取得または設定します。
         /// 矩形領域が原点のとき、要素の貼り付け先領域の左上の頂点は貼り付け原点に一致します。
         /// </summary>
-        public System.Windows.Rect PasteRect
+        public Rect PasteRect
         {
             get
             {

@@ -9,7 +9,7 @@ namespace Galsavo.Packaging.Mmk.FormLayout
     /// Root of the form layout part; each list item serializes as an Image element.
     /// </summary>
     [XmlRoot(Namespace = "http://schemas.galsavo.co.jp/common/2015/12/formlayout", ElementName = "FormLayout")]
-    public class XmlFormLayout : IXmlRoot
+    public class XmlFormLayout : IXmlRoot, IXmlValidation
     {
         [XmlElement("AddressCsv")]
         public XmlAddressCsv AddressCsv { get; set; }

@@ -140,6 +140,18 @@ namespace Galsavo.Packaging.Mmk.Graphics
     }
     #endregion
 
+    #region interface IAddressBlock
+    /// <summary>
+    /// A text block that the mail's address fills; it adds no members of its own.
+    /// </summary>
+    [Guid("B94BC229-FE31-4D8A-8585-5B7E1DC57005"),
+    InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsDual),
+    ComVisible(true)]
+    public interface IAddressBlock
+    {
+    }
+    #endregion
+
     #region interface IGraphicsHost
     /// <summary>
     /// Objects are addressed two ways: by the stable UInt32 Identifier, or by the Int32 position

@@ -7,7 +7,7 @@ namespace Galsavo.Packaging.Mmk.Graphics
     /// アドレスブロックに対する具体的な操作を受け持つ
     /// </summary>
     /// <typeparam name="TRoot"></typeparam>
-    internal class ImpIAddressBlock<TRoot> : ImpITextBlock<TRoot>, IAddressBlock
+    internal class ImpIAddressBlock<TRoot> : ImpITextBlock<TRoot>, IAddressBlock where TRoot : class, IXmlValidation
     {
         #region コンストラクタ
 

@@ -6,7 +6,7 @@ namespace Galsavo.Packaging.Mmk.Graphics
     /// Brush情報を格納するXmlクラスのBase
     /// </summary>
     [XmlRoot(ElementName = "BrushBase", Namespace = "http://schemas.package.example/common/2010/08/mmk_package")]
-    public abstract class XmlBrushBase
+    public abstract partial class XmlBrushBase
     {
         /// <summary>
         /// 親指定するか

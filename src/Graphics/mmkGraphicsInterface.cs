@@ -4,7 +4,7 @@ namespace Galsavo.Packaging.Mmk.Graphics {
     /// Wraps one drawing list (a form side's graphics) and exposes find, add, copy, reorder and
     /// delete over it; every member throws InvalidOperationException when the wrapped list is null.
     /// </summary>
-    internal class ImpIGraphicsHost<TRoot> : XmlElementInterfaceBase<XmlGraphicsHost, TRoot>, IGraphicsHost {
+    internal class ImpIGraphicsHost<TRoot> : XmlElementInterfaceBase<XmlGraphicsHost, TRoot>, IGraphicsHost where TRoot : class, IXmlValidation {
 
         public ImpIGraphicsHost(GalsavoPackage packEntry, System.IO.Packaging.PackagePart packagePart, TRoot rootElement, XmlGraphicsHost element) : base(packEntry, packagePart, rootElement, element) {
         }
@@ -238,7 +238,7 @@ namespace Galsavo.Packaging.Mmk.Graphics {
     /// <summary>
     /// Rectangle drawing with bounds and fill only; all data lives in the wrapped XmlRectangle.
     /// </summary>
-    internal class ImpIRectangle<TRoot> : ImpIBoundsBase<TRoot> {
+    internal class ImpIRectangle<TRoot> : ImpIBoundsBase<TRoot> where TRoot : class, IXmlValidation {
 
         public ImpIRectangle(GalsavoPackage packEntry, System.IO.Packaging.PackagePart packagePart, TRoot rootElement, XmlRectangle element) : base(packEntry, packagePart, rootElement, element) {
         }
@@ -307,7 +307,7 @@ namespace Galsavo.Packaging.Mmk.Graphics {
         }
     }
 
-    internal class ImpITextBlock<TRoot> : ImpIBoundsBase<TRoot>, ITextBlock {
+    internal class ImpITextBlock<TRoot> : ImpIBoundsBase<TRoot>, ITextBlock where TRoot : class, IXmlValidation {
 
         public ImpITextBlock(GalsavoPackage packEntry, System.IO.Packaging.PackagePart packagePart, TRoot rootElement, XmlTextBlock element) : base(packEntry, packagePart, rootElement, element) {
         }

@@ -85,10 +85,7 @@ namespace Galsavo.Packaging.Mmk.Graphics {
     #endregion
 
     #region XmlBrushBase
-    public abstract class XmlBrushBase : CloneableBase {
-
-        [XmlIgnore]
-        public bool IsParent { get; set; }
+    public abstract partial class XmlBrushBase : CloneableBase {
 
         /// <summary>
         /// Brushes add no fields at this level; IsParent is not copied, so a clone starts with the

@@ -21,12 +21,12 @@ namespace Galsavo.Packaging.Mmk.Pdf
     /// <summary>
     /// パッケージのフォルダ情報を取得するための一時的な格納先
     /// </summary>
-    string m_thumbnailDir = Galsavo.Packaging.PackageHelper.GetPartDir(RelationshipType.Pdfthumb);
+    string m_thumbnailDir = PackageHelper.GetPartDir(RelationshipType.Pdfthumb);
     /// <summary>
     /// Directory prefixes for the PDF and thumbnail parts, used to build unique GUID-based part
     /// URIs under them.
     /// </summary>
-    string m_pdfDir       = Galsavo.Packaging.PackageHelper.GetPartDir(RelationshipType.Pdf);
+    string m_pdfDir       = PackageHelper.GetPartDir(RelationshipType.Pdf);
 
     /// <summary>
     /// PDFコンストラクタ

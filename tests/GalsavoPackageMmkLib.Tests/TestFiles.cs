@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using Galsavo.Packaging.Mmk;
+using Xunit;
+
+// GalsavoPackage keeps its work file path and temp folder in static state, so the tests run one
+// at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GalsavoPackageMmkLib.Tests
+{
+    /// <summary>
+    /// A temp folder for one test's input and package files, made at run time and removed after.
+    /// </summary>
+    public sealed class TestFiles : IDisposable
+    {
+        public string Dir { get; } = Path.Combine(Path.GetTempPath(), "mmk-tests-" + Guid.NewGuid().ToString("N"));
+
+        public TestFiles()
+        {
+            Directory.CreateDirectory(Dir);
+        }
+
+        public string PathOf(string name)
+        {
+            return Path.Combine(Dir, name);
+        }
+
+        public string Write(string name, byte[] content)
+        {
+            File.WriteAllBytes(PathOf(name), content);
+            return PathOf(name);
+        }
+
+        public string Write(string name, string content)
+        {
+            return Write(name, System.Text.Encoding.UTF8.GetBytes(content));
+        }
+
+        /// <summary>
+        /// Saves the package, disposes it and loads the saved file in a new GalsavoPackage.
+        /// </summary>
+        public GalsavoPackage SaveAndReload(GalsavoPackage package, string name = "saved.mmk")
+        {
+            package.Save(PathOf(name));
+            package.Dispose();
+            GalsavoPackage reloaded = new GalsavoPackage();
+            reloaded.Load(PathOf(name));
+            return reloaded;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Dir, true);
+        }
+    }
+}
