@@ -249,7 +249,15 @@ namespace Galsavo.Packaging.Mmk
             {
                 rIds.Add(r.Id);
                 if (((ZipPackage)m_packagePart.Package).PartExists(r.TargetUri))
-                { m_packagePart.Package.DeletePart(r.TargetUri); }
+                {
+                    // The target's own related parts (PDF and CSV data, thumbnails) go with it,
+                    // whether or not a wrapper of the target was ever read.
+                    foreach (PackageRelationship child in m_packagePart.Package.GetPart(r.TargetUri).GetRelationships())
+                    {
+                        if (m_packagePart.Package.PartExists(child.TargetUri)) { m_packagePart.Package.DeletePart(child.TargetUri); }
+                    }
+                    m_packagePart.Package.DeletePart(r.TargetUri);
+                }
             }
             foreach (string id in rIds)
             {

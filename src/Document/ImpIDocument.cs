@@ -150,13 +150,11 @@ namespace Galsavo.Packaging.Mmk.Document
         {
             ValidateInstanse();
             RelationshipType relType = RelationshipType.PdfInfo;
-            // Deletes only when the old part is cached; a PdfInfo part that exists but was never
-            // loaded is not removed first, and creating the same URI again can throw.
+            // The old part is deleted whether or not it was read. Deletion runs before Dispose
+            // because it may go through the cached wrapper to remove that part's own related parts.
+            DeletePartAndRelationship(relType);
             if (m_cashPdfInfo != null)
             {
-                // Deletion runs before Dispose because it goes through the cached wrapper to
-                // remove that part's own related parts.
-                DeletePartAndRelationship(relType);
                 m_cashPdfInfo.Dispose();
                 m_cashPdfInfo = null;
             }
@@ -180,9 +178,9 @@ namespace Galsavo.Packaging.Mmk.Document
         {
             ValidateInstanse();
             RelationshipType relType = RelationshipType.CsvInfo;
+            DeletePartAndRelationship(relType);
             if (m_cashCsvInfo != null)
             {
-                DeletePartAndRelationship(relType);
                 m_cashCsvInfo.Dispose();
                 m_cashCsvInfo = null;
             }
@@ -200,9 +198,9 @@ namespace Galsavo.Packaging.Mmk.Document
         {
             ValidateInstanse();
             RelationshipType relType = RelationshipType.Mails;
+            DeletePartAndRelationship(relType);
             if (m_cashMails != null)
             {
-                DeletePartAndRelationship(relType);
                 m_cashMails.Dispose();
                 m_cashMails = null;
             }
@@ -220,9 +218,9 @@ namespace Galsavo.Packaging.Mmk.Document
         {
             ValidateInstanse();
             RelationshipType relType = RelationshipType.FormLayout;
+            DeletePartAndRelationship(relType);
             if (m_cashFormLayout != null)
             {
-                DeletePartAndRelationship(relType);
                 m_cashFormLayout.Dispose();
                 m_cashFormLayout = null;
             }

@@ -42,9 +42,8 @@ namespace Galsavo.Packaging.Mmk.Pdf
             (obj as XmlPdfRef).Ref = this.Ref;
             (obj as XmlPdfRef).Page = this.Page;
             (obj as XmlPdfRef).Rotation = this.Rotation;
+            (obj as XmlPdfRef).EnlargeScaling = this.EnlargeScaling;
 
-            // EnlargeScaling is not copied here, so a clone keeps the value that a new instance
-            // starts with rather than this one's scaling.
             return (obj as XmlPdfRef);
         }
     }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.IO.Packaging;
+using System.Linq;
 using Galsavo.Packaging.Mmk;
 using Xunit;
 
@@ -47,6 +49,17 @@ namespace GalsavoPackageMmkLib.Tests
             GalsavoPackage reloaded = new GalsavoPackage();
             reloaded.Load(PathOf(name));
             return reloaded;
+        }
+
+        /// <summary>
+        /// The part names of a saved package file.
+        /// </summary>
+        public string[] PartNames(string name = "saved.mmk")
+        {
+            using (Package package = Package.Open(PathOf(name), FileMode.Open, FileAccess.Read))
+            {
+                return package.GetParts().Select(part => part.Uri.ToString()).ToArray();
+            }
         }
 
         public void Dispose()
