@@ -6,8 +6,10 @@ namespace Galsavo.Packaging.Mmk.FormLayout {
 
         #region プロパティ
         /// <summary>
-        /// Elements named AddressBlock are read as XmlAddressBlock into the drawing list.
+        /// Each drawing is written and read as its own type: Rectangle, TextBlock or AddressBlock.
         /// </summary>
+        [XmlArrayItem("Rectangle", typeof(Graphics.XmlRectangle))]
+        [XmlArrayItem("TextBlock", typeof(Graphics.XmlTextBlock))]
         [XmlArrayItem("AddressBlock", typeof(Graphics.XmlAddressBlock))]
         public Graphics.XmlGraphicsHost Graphics { get; set; }
         #endregion

@@ -16,11 +16,10 @@ namespace Galsavo.Packaging.Mmk.FormLayout
         public RegionType TargetRegion { get; set; }
 
         /// <summary>
-        /// Backing value and string start out of step: the string stays empty until a setter runs,
-        /// so an untouched image serializes an empty CutRect attribute.
+        /// Backing value and string start in step, so an untouched image serializes a zero CutRect.
         /// </summary>
         Rect tempCutRect = new Rect(0, 0, 0, 0);
-        string strCutRect = "";
+        string strCutRect = new Rect(0, 0, 0, 0).ToString();
 
         [XmlIgnore]
         public Rect CutRect
@@ -58,11 +57,10 @@ namespace Galsavo.Packaging.Mmk.FormLayout
         public PastingType PastingType { get; set; }
 
         /// <summary>
-        /// Offset serializes as "X,Y", for example "5,7"; an untouched offset writes an empty
-        /// string.
+        /// Offset serializes as "X, Y", for example "5, 7"; an untouched offset writes "0, 0".
         /// </summary>
         Point tempPoint = new Point(0, 0);
-        string strPoint = "";
+        string strPoint = new Point(0, 0).ToString();
 
         [XmlIgnore]
         public Point Offset
@@ -89,7 +87,7 @@ namespace Galsavo.Packaging.Mmk.FormLayout
         }
 
         Rect tempPasteRect = new Rect(0, 0, 0, 0);
-        string strPasteRect = "";
+        string strPasteRect = new Rect(0, 0, 0, 0).ToString();
 
         [XmlIgnore]
         public Rect PasteRect

@@ -78,8 +78,8 @@ namespace Galsavo.Packaging.Mmk.Graphics {
 
         /// <summary>
         /// Only accepts objects built by this library with the same TRoot; any other IDrawingBase
-        /// implementation fails the cast and is rejected. The copy keeps the source's Id, so the
-        /// list then holds two drawings with that id.
+        /// implementation fails the cast and is rejected. The copy gets an Id of its own, so it is
+        /// found and deleted apart from its source.
         /// </summary>
         public IDrawingBase DrawCopyGraphicsObj(IDrawingBase obj) {
             if (m_element != null) {
@@ -270,12 +270,11 @@ namespace Galsavo.Packaging.Mmk.Graphics {
         }
 
         /// <summary>
-        /// Unlike drawing clones, this does not clone the XML element: the returned brush wraps the
-        /// same XmlSolidBrush, so setting Color on either changes both.
+        /// Like drawing clones, this clones the XML element, so the copy is a brush of its own.
         /// </summary>
         public override ImpIBrushBase<TRoot> Clone() {
             if (m_element != null) {
-                return new ImpISolidBrush<TRoot>(m_packEntry, m_packagePart, m_rootElement, (XmlSolidBrush)m_element);
+                return new ImpISolidBrush<TRoot>(m_packEntry, m_packagePart, m_rootElement, (XmlSolidBrush)m_element.Clone());
             }
             else {
                 throw new System.InvalidOperationException();

@@ -71,11 +71,12 @@ namespace Galsavo.Packaging.Mmk.Graphics {
             (obj as XmlDrawingBase).RenderTransform = RenderTransform;
             (obj as XmlDrawingBase).Stroke = Stroke;
             (obj as XmlDrawingBase).LineDash = LineDash;
-            (obj as XmlDrawingBase).StrokeColor = (XmlBrushBase)StrokeColor.Clone();
+            (obj as XmlDrawingBase).StrokeColor = StrokeColor == null ? null : (XmlBrushBase)StrokeColor.Clone();
             return obj as XmlDrawingBase;
         }
 
         public XmlDrawingBase() {
+            TargetRegion = RegionType.Unknown;
             _StrokeColor = new XmlBrushHost();
             // Identity matrix, so a new drawing starts with no rotation, scale or offset.
             Matrix matrix = new Matrix() { A=1, B=0, C=0, D=1, E=0, F=0 };
@@ -129,8 +130,8 @@ namespace Galsavo.Packaging.Mmk.Graphics {
         protected override object OnClone(object obj) {
             XmlBoundsBase xbBase = obj as XmlBoundsBase;
             xbBase.BoundsRect = BoundsRect;
-            // Throws NullReferenceException when no fill brush is set.
-            xbBase.Fill = (XmlBrushBase)Fill.Clone();
+            // A drawing without a fill brush gives a copy without one.
+            xbBase.Fill = Fill == null ? null : (XmlBrushBase)Fill.Clone();
             return base.OnClone(xbBase);
         }
 
