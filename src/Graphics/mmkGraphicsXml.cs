@@ -137,6 +137,8 @@ namespace Galsavo.Packaging.Mmk.Graphics {
 
         public XmlBoundsBase() {
             _Fill = new XmlBrushHost();
+            // Zero rectangle, so a new drawing's bounds read as 0, 0, 0, 0 until they are set.
+            BoundsRect = new Rect(0, 0, 0, 0).ToString();
         }
     }
     #endregion

@@ -72,6 +72,7 @@ namespace GalsavoPackageMmkLib.Tests
             text.PrefixText = "〒";
             text.SuffixText = "様";
             ((IDrawingBase)text).TargetRegion = RegionType.FrontForm;
+            Assert.Equal(new Rect(0, 0, 0, 0), ((IBoundsBase)text).BoundsRect);
             front.DrawGraphicsObj(GraphicsType.AddressBlock);
             m_form.GetBackFormGraphics().DrawGraphicsObj(GraphicsType.TextBlock);
 
@@ -96,6 +97,7 @@ namespace GalsavoPackageMmkLib.Tests
             Assert.Equal(new[] { "〒", "御中", "様" }, new[] { text.PrefixText, text.Text, text.SuffixText });
             Assert.Equal(new FontStyle { FontFamily = "IPAGothic", FontSize = 10.5, FontColor = Blue, IsBold = true, IsUnderLine = true }, text.FontStyle);
             Assert.Equal(RegionType.FrontForm, ((IDrawingBase)text).TargetRegion);
+            Assert.Equal(new Rect(0, 0, 0, 0), ((IBoundsBase)text).BoundsRect);
             Assert.Equal(RegionType.Unknown, front.GetGraphicsObjFromIndex(2).TargetRegion);
             Assert.Null(front.GetGraphicsObjFromIndex(2).StrokeColor);
         }
