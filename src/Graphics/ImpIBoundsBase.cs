@@ -70,23 +70,12 @@ namespace Galsavo.Packaging.Mmk.Graphics
             {
                 if (m_element != null)
                 {
-                    XmlBoundsBase bounds = (XmlBoundsBase)m_element;
-                    // The same one-owner rule as StrokeColor: a brush that another element uses is
-                    // refused, and a null value leaves the current brush in place.
-                    if (value != null && !((ImpIBrushBase<TRoot>)value).IsParent)
+                    // The same one-owner rule as StrokeColor.
+                    XmlBrushBase brush = TakeBrush(value, ((XmlBoundsBase)m_element).Fill);
+                    if (brush != null)
                     {
-                        if (bounds.Fill != null)
-                        {
-                            bounds.Fill.IsParent = false;
-                        }
-
-                        bounds.Fill = ((ImpIBrushBase<TRoot>)value).BrushBase;
-                        ((ImpIBrushBase<TRoot>)value).IsParent = true;
+                        ((XmlBoundsBase)m_element).Fill = brush;
                         Modified();
-                    }
-                    else if (value != null)
-                    {
-                        throw new ArgumentException("指定されたBrushはすでに他の要素で使用されています。", "value");
                     }
                 }
                 else

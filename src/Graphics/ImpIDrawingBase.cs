@@ -196,29 +196,11 @@ namespace Galsavo.Packaging.Mmk.Graphics
             {
                 if (m_element != null)
                 {
-                    // A brush may belong to only one element at a time, tracked by IsParent. The
-                    // value must be an ImpIBrushBase<TRoot>, otherwise the cast throws. A null
-                    // value leaves the current brush in place and does not call Modified.
-                    if (value != null && !((ImpIBrushBase<TRoot>)value).IsParent)
+                    XmlBrushBase brush = TakeBrush(value, m_element.StrokeColor);
+                    if (brush != null)
                     {
-                        // 使用していたブラシがある場合には解放する。
-                        if (m_element.StrokeColor != null)
-                        {
-                            // Clear the old brush's flag before attaching the new one, so the
-                            // released brush can be given to another element.
-                            m_element.StrokeColor.IsParent = false;
-                        }
-
-                        // 親要素の使用を明示する。
-                        m_element.StrokeColor = ((ImpIBrushBase<TRoot>)value).BrushBase;
-                        ((ImpIBrushBase<TRoot>)value).IsParent = true;
-                        // Marking the brush as owned makes any later assignment of it fail the
-                        // IsParent check above.
+                        m_element.StrokeColor = brush;
                         Modified();
-                    }
-                    else if(value != null)
-                    {
-                        throw new ArgumentException("指定されたBrushはすでに他の要素で使用されています。", "value");
                     }
                 }
                 else
@@ -272,6 +254,41 @@ namespace Galsavo.Packaging.Mmk.Graphics
             }
 
             return impBrush;
+        }
+
+        /// <summary>
+        /// 要素が使用するブラシを指定されたブラシに替え、要素に格納するXMLブラシを取得します。
+        /// </summary>
+        /// <param name="value">新しいブラシ。nullのときは何も替えません。</param>
+        /// <param name="current">要素が現在使用しているXMLブラシ</param>
+        /// <returns>要素に格納するXMLブラシ。valueがnullのときはnull。</returns>
+        protected XmlBrushBase TakeBrush(IBrushBase value, XmlBrushBase current)
+        {
+            // A brush may belong to only one element at a time, tracked by IsParent. The
+            // value must be an ImpIBrushBase<TRoot>, otherwise the cast throws. A null
+            // value leaves the current brush in place and does not call Modified.
+            if (value != null && !((ImpIBrushBase<TRoot>)value).IsParent)
+            {
+                // 使用していたブラシがある場合には解放する。
+                if (current != null)
+                {
+                    // Clear the old brush's flag before attaching the new one, so the
+                    // released brush can be given to another element.
+                    current.IsParent = false;
+                }
+
+                // 親要素の使用を明示する。
+                ((ImpIBrushBase<TRoot>)value).IsParent = true;
+                // Marking the brush as owned makes any later assignment of it fail the
+                // IsParent check above.
+                return ((ImpIBrushBase<TRoot>)value).BrushBase;
+            }
+            else if(value != null)
+            {
+                throw new ArgumentException("指定されたBrushはすでに他の要素で使用されています。", "value");
+            }
+
+            return null;
         }
     }
 }
