@@ -29,9 +29,9 @@ namespace Galsavo.Packaging.Mmk
         [SecurityCritical]
         public override void InitializeNewDomain(AppDomainSetup appDomainInfo)
         {
-            // Derived from the CodeBase of this assembly, so the new domain loads assemblies from
-            // the library's own folder.
-            string modPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+            // Derived from the CodeBase of this assembly, a file URI turned into a local path, so
+            // the new domain loads assemblies from the library's own folder.
+            string modPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
 
             // Registers the manager with the hosting runtime so it takes part in domain setup.
             InitializationFlags = AppDomainManagerInitializationOptions.RegisterWithHost;
@@ -61,7 +61,7 @@ namespace Galsavo.Packaging.Mmk
 
             // Evidence uses this assembly's folder URL and the MyComputer zone, so the domain is
             // given local-machine evidence wherever it is hosted.
-            Url u = new Url(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase));
+            Url u = new Url(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath));
             e.AddHostEvidence<Url>(u);
 
             Zone z = new Zone(System.Security.SecurityZone.MyComputer);

@@ -47,7 +47,7 @@ namespace Galsavo.Packaging.Mmk
     /// <summary>
     /// 作業一時ファイルのパス
     /// </summary>
-    private static string m_tempPackagePath = null;
+    private string m_tempPackagePath = null;
     /// <summary>
     /// パッケージファイルのパス
     /// </summary>
@@ -193,8 +193,8 @@ namespace Galsavo.Packaging.Mmk
         m_tempPackStream = null;
       }
 
-      // The work file path is static, so it is shared by every instance; deleting it here removes
-      // whatever path the most recently opened instance set.
+      // Each instance keeps its own work file path, so only this instance's work file is deleted
+      // here.
       if (File.Exists(m_tempPackagePath))
       {
         try
@@ -355,15 +355,21 @@ namespace Galsavo.Packaging.Mmk
         // before the copy below begins.
         System.IO.FileStream NewfileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create, FileAccess.ReadWrite, FileShare.None);
         m_packFileStream = NewfileStream;
+        // The recorded path always names the file that m_packFileStream holds.
+        m_packagePath = filePath;
       }
       catch (Exception)
       {
         // 子台と同じファイルにしてしまった際保存継続に失敗
         if (m_packagePath != null)
         {
-          // If the target cannot be opened, saving falls back to the current package file; when
-          // there is no current path, m_packFileStream stays closed and the copy below throws.
-          m_packFileStream = new System.IO.FileStream(m_packagePath, System.IO.FileMode.Open, FileAccess.ReadWrite, FileShare.None);
+          // If the target cannot be opened, saving falls back to the current package file, which
+          // is truncated like a new target; when there is no current path, the error is rethrown.
+          m_packFileStream = new System.IO.FileStream(m_packagePath, System.IO.FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+        }
+        else
+        {
+          throw;
         }
       }
 
@@ -396,16 +402,16 @@ namespace Galsavo.Packaging.Mmk
         m_tempPackStream.Seek(oldPosition, SeekOrigin.Begin);
 
         // ファイルのクローズはDispose。
-        m_packagePath = filePath;
         // コミットしたのでfalseに
         IsModified = false;
 
-        // Every error inside this block is swallowed, so a failed save still returns normally, and
-        // IsModified stays true only if the failure came before it was cleared.
+        // An error inside this block is rethrown, so a failed save is reported to the caller and
+        // IsModified stays true unless the failure came after it was cleared.
         OnSaveProgress(100.0);
       }
       catch (Exception)
       {
+        throw;
       }
     }
 
@@ -526,9 +532,13 @@ namespace Galsavo.Packaging.Mmk
       {
         // パッケージストアから削除
         PackageStore.RemovePackage(m_packStoreUri);
-        // On failure the state is reset to not opened, but m_packFileStream keeps the new file
-        // handle until the next Load, Save or Dispose.
+        // On failure the state is reset to not opened, and the file handle is released too.
         OnDispose(true);
+        if (m_packFileStream != null)
+        {
+          m_packFileStream.Dispose();
+          m_packFileStream = null;
+        }
         throw;
       }
     }

@@ -132,9 +132,9 @@ namespace Galsavo.Packaging.Mmk
 	            // デシリアライズ
 	            deserializeObj = serializer.Deserialize(reader) as RootType;
 			}
-			catch (Exception)
+			catch (Exception e)
 			{
-				throw new Exception("デシリアライズ失敗！");
+				throw new Exception("デシリアライズ失敗！", e);
 			}
 		}
 

@@ -21,9 +21,8 @@ namespace Galsavo.Packaging.Mmk
       byte[] memBuff = new byte[defBufferSize];
 
       int nReadByte = 0;
-      // An int total overflows beyond 2 GiB, which would make the reported percentages wrong for
-      // sources that large.
-      int nSumByte = 0;
+      // A long total, like the source length, so sources beyond 2 GiB report right percentages.
+      long nSumByte = 0;
       long nFileLength = from.Length;
 
       while ( (nReadByte = from.Read(memBuff, 0, defBufferSize)) > 0)

@@ -27,7 +27,7 @@ namespace Galsavo.Packaging.Mmk
         protected GalsavoPackage m_packEntry;
         protected PackagePart m_packagePart;
         protected T m_xmlInstanse;
-        protected static bool m_blDisp;
+        protected bool m_blDisp;
 
         #endregion
 
@@ -128,8 +128,8 @@ namespace Galsavo.Packaging.Mmk
                     }
                     catch (Exception e)
                     {
-                        // The exception is not rethrown, so Commit returns normally and the
-                        // message in this file is the only record.
+                        // The message is recorded in this file, then the exception is rethrown so
+                        // Commit does not report a failed write as a success.
                         Encoding enc = Encoding.GetEncoding("Shift_JIS");
                         StreamWriter sw = null;
                         try
@@ -147,6 +147,7 @@ namespace Galsavo.Packaging.Mmk
                                 sw = null;
                             }
                         }
+                        throw;
                     }
                 }
             }

@@ -77,8 +77,9 @@ namespace Galsavo.Packaging.Mmk.Csv
 		{
 			if (m_packagePart != null && m_element != null)
 			{
-				// The previous CSV part and its relationship are removed first, so this element
-				// keeps one CSV.
+				// The input is opened first, so a missing file keeps the old CSV; the previous CSV
+				// part and its relationship are then removed, so this element keeps one CSV.
+				FileStream inputStream = new FileStream(inputPath, FileMode.Open, FileAccess.Read);
 				DeleteCsv();
 
 				string fileExtension = System.IO.Path.GetExtension(inputPath);
@@ -87,7 +88,7 @@ namespace Galsavo.Packaging.Mmk.Csv
 				Uri imageUri = new Uri(m_csvDir + Guid.NewGuid().ToString() + fileExtension, UriKind.Relative);
 				PackagePart imagePart = m_packagePart.Package.CreatePart(imageUri, PackageHelper.GetContentTypeString(ContentType.Csv));
 
-				using (FileStream inputStream = new FileStream(inputPath, FileMode.Open, FileAccess.Read))
+				using (inputStream)
 				{
 					using (Stream outputStream = imagePart.GetStream(FileMode.Create, FileAccess.Write))
 					{

@@ -63,13 +63,15 @@ namespace Galsavo.Packaging.Mmk.Csv
 
 			XmlCsv csv = new XmlCsv();
 			csv.Name = refName;
-			// This replaces the single Csv element held by CsvInfo.
-			this.m_xmlInstanse.Csv = csv;
 
 			ImpICsv ip = new ImpICsv(m_packEntry, m_packagePart, m_xmlInstanse, csv);
-			// SetCsvData writes the relationship Id into csv.Source. csv is the same object now
-			// held by CsvInfo, so the XML sees it.
+			// SetCsvData writes the relationship Id into csv.Source. csv is then held by CsvInfo,
+			// so the XML sees it.
 			ip.SetCsvData(csvPath);
+			// The old CSV's part and relationship are removed while its element still names them.
+			if (this.m_xmlInstanse.Csv != null) { new ImpICsv(m_packEntry, m_packagePart, m_xmlInstanse, m_xmlInstanse.Csv).DeleteAllBinData(); }
+			// This replaces the single Csv element held by CsvInfo.
+			this.m_xmlInstanse.Csv = csv;
 			Modified();
 			return ip;
 		}

@@ -47,9 +47,9 @@ namespace Galsavo.Packaging.Mmk.Csv
 			{
 				if (m_element != null)
 				{
-					// Only the name is stored; ICsvInfo.GetCsv resolves a name and throws if none
-					// matches.
-					m_element.Ref = value.Name;
+					// Only the name is stored, and null clears it; ICsvInfo.GetCsv resolves a name
+					// and throws if none matches.
+					m_element.Ref = value != null ? value.Name : null;
 					Modified();
 				}
 			}

@@ -27,8 +27,9 @@ namespace Galsavo.Packaging.Mmk.Csv
 
 		/// <summary>
 		/// CSVの文字エンコード種類
+		/// Starts at ANSI, since 0 is no EncodeType value and cannot be serialized.
 		/// </summary>
 		[XmlAttribute]
-		public EncodeType Encode { get; set; }
+		public EncodeType Encode { get; set; } = EncodeType.ANSI;
 	}
 }

@@ -166,8 +166,7 @@ namespace Galsavo.Packaging.Mmk.FormLayout {
 
         /// <summary>
         /// Removes all but one image from the front, then replaces the last with a fresh default,
-        /// so at least one image always remains. With an empty list the indexer throws
-        /// ArgumentOutOfRangeException.
+        /// so at least one image always remains; an empty list gets the default added.
         /// </summary>
         public void DeleteAllImage() {
             ValidateInstanse();
@@ -176,7 +175,12 @@ namespace Galsavo.Packaging.Mmk.FormLayout {
             for (int i = 0; i < imgCount - 1; i++) {
                 m_xmlInstanse.Images.RemoveAt(0);
             }
-            m_xmlInstanse.Images[0] = defaultImg;
+            if (imgCount == 0) {
+                m_xmlInstanse.Images.Add(defaultImg);
+            }
+            else {
+                m_xmlInstanse.Images[0] = defaultImg;
+            }
             Modified();
         }
 

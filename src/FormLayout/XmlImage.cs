@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO.Packaging;
 using System.Windows;
 using System.Xml;
@@ -28,8 +29,8 @@ namespace Galsavo.Packaging.Mmk.FormLayout
             set 
             { 
                 tempCutRect = value;
-                // Rect.ToString uses the current culture's list separator, while the string setter
-                // below always splits on a comma.
+                // Rect.ToString writes invariant-culture numbers separated by commas, which the
+                // string setter below reads back.
                 strCutRect = tempCutRect.ToString();
             }
         }
@@ -44,12 +45,10 @@ namespace Galsavo.Packaging.Mmk.FormLayout
             { 
                 strCutRect = value;
                 string[] ary = strCutRect.Split(',');
-                // Double.Parse uses the current culture, so the decimal separator read back
-                // depends on the machine's culture.
-                tempCutRect.X = Double.Parse(ary[0]);
-                tempCutRect.Y = Double.Parse(ary[1]);
-                tempCutRect.Width = Double.Parse(ary[2]);
-                tempCutRect.Height = Double.Parse(ary[3]);
+                tempCutRect.X = Double.Parse(ary[0], CultureInfo.InvariantCulture);
+                tempCutRect.Y = Double.Parse(ary[1], CultureInfo.InvariantCulture);
+                tempCutRect.Width = Double.Parse(ary[2], CultureInfo.InvariantCulture);
+                tempCutRect.Height = Double.Parse(ary[3], CultureInfo.InvariantCulture);
             }
         }
 
@@ -81,8 +80,8 @@ namespace Galsavo.Packaging.Mmk.FormLayout
                 // Needs at least two comma-separated parts; parts after the second are ignored.
                 strPoint = value;
                 string[] ary = strPoint.Split(',');
-                tempPoint.X = Double.Parse(ary[0]);
-                tempPoint.Y = Double.Parse(ary[1]);
+                tempPoint.X = Double.Parse(ary[0], CultureInfo.InvariantCulture);
+                tempPoint.Y = Double.Parse(ary[1], CultureInfo.InvariantCulture);
             }
         }
 
@@ -110,10 +109,10 @@ namespace Galsavo.Packaging.Mmk.FormLayout
             {
                 strPasteRect = value;
                 string[] ary = strPasteRect.Split(',');
-                tempPasteRect.X = Double.Parse(ary[0]);
-                tempPasteRect.Y = Double.Parse(ary[1]);
-                tempPasteRect.Width = Double.Parse(ary[2]);
-                tempPasteRect.Height = Double.Parse(ary[3]);
+                tempPasteRect.X = Double.Parse(ary[0], CultureInfo.InvariantCulture);
+                tempPasteRect.Y = Double.Parse(ary[1], CultureInfo.InvariantCulture);
+                tempPasteRect.Width = Double.Parse(ary[2], CultureInfo.InvariantCulture);
+                tempPasteRect.Height = Double.Parse(ary[3], CultureInfo.InvariantCulture);
             }
         }
 

@@ -91,9 +91,11 @@ namespace Galsavo.Packaging.Mmk.Pdf
     public void SetThumbnail(string inputPath)
     {
       // If the input file is missing, the call does nothing and the existing thumbnail is kept;
-      // otherwise the old thumbnail is removed before the new one is added.
+      // otherwise the input is opened first, and the old thumbnail is removed before the new one
+      // is added.
       if ((m_packagePart != null) && (m_element != null) && (inputPath != null) && File.Exists(inputPath))
       {
+        FileStream fs_read = new FileStream(inputPath, FileMode.Open, FileAccess.Read);
         DeleteThumbnail();
         // 格納先作成
         string ext = Path.GetExtension(inputPath);
@@ -103,7 +105,7 @@ namespace Galsavo.Packaging.Mmk.Pdf
         PackagePart part = m_packagePart.Package.CreatePart(thumbnailUri, PackageHelper.GetContentTypeStringFromExt(ext));
 
         // ファイルコピー
-        using (FileStream fs_read = new FileStream(inputPath, FileMode.Open, FileAccess.Read))
+        using (fs_read)
         {
           using (Stream stream_Write = part.GetStream(FileMode.Create, FileAccess.Write))
           {
@@ -167,8 +169,9 @@ namespace Galsavo.Packaging.Mmk.Pdf
     {
       if ((m_packagePart != null) && (m_element != null))
       {
-        // The old PDF is deleted before inputPath is opened, so a missing input file throws and
-        // leaves the element with neither data nor a valid source id.
+        // inputPath is opened before the old PDF is deleted, so a missing input file throws and
+        // leaves the old data in place.
+        FileStream fs_read = new FileStream(inputPath, FileMode.Open, FileAccess.Read);
         this.DeletePdf();
         // 格納先作成
         string ext = Path.GetExtension(inputPath);
@@ -178,7 +181,7 @@ namespace Galsavo.Packaging.Mmk.Pdf
         PackagePart part = m_packagePart.Package.CreatePart(thumbnailUri, PackageHelper.GetContentTypeString(ContentType.Pdf));
 
         // ファイルコピー
-        using (FileStream fs_read = new FileStream(inputPath, FileMode.Open, FileAccess.Read))
+        using (fs_read)
         {
           using (Stream stream_Write = part.GetStream(FileMode.Create, FileAccess.Write))
           {

@@ -362,16 +362,16 @@ namespace Galsavo.Packaging.Mmk.Pdf
 
             //新規PDF情報を作成する
             XmlPdf xmlPdf = new XmlPdf();
-            // The entry is added before its data is stored, so if SetPdfData or SetThumbnail
-            // throws, an entry with this name stays in the list.
+            // The entry is added after its data is stored, so if SetPdfData or SetThumbnail
+            // throws, no entry with this name stays in the list.
             xmlPdf.Name = refName;
-
-            //PDF参照名を加えたPDF情報XmlをPDF情報リストへ加える
-            m_xmlInstanse.PdfList.Add(xmlPdf);
 
             ImpIPdf ipdf = new ImpIPdf(m_packEntry, m_packagePart, m_xmlInstanse, xmlPdf);
             ipdf.SetPdfData(pdfPath);
             ipdf.SetThumbnail(thumbPath);
+
+            //PDF参照名を加えたPDF情報XmlをPDF情報リストへ加える
+            m_xmlInstanse.PdfList.Add(xmlPdf);
             Modified();
 
             return ipdf;

@@ -164,6 +164,42 @@ namespace GalsavoPackageMmkLib.Tests
         }
 
         [Fact]
+        public void DataThatCannotBeReadLeavesThePdfsAndCsvAsTheyWere()
+        {
+            IPdfInfo pdfInfo = CreatePdfs();
+            string missing = m_files.PathOf("missing.pdf");
+            Assert.Throws<FileNotFoundException>(() => pdfInfo.GetPdf("letter").SetPdfData(missing));
+            Assert.Equal(LetterPdf, Read(pdfInfo.GetPdf("letter").GetPdfData));
+            Assert.Throws<FileNotFoundException>(() => pdfInfo.CreatePdf("poster", missing, null));
+            Assert.Equal(2, pdfInfo.PdfCount);
+            pdfInfo.CreatePdf("poster", m_files.PathOf("flyer.pdf"), null);
+
+            ICsvInfo csvInfo = m_document.CreateCsvInfo();
+            csvInfo.CreateCsv("old", m_files.Write("old.csv", "old"));
+            Assert.Throws<FileNotFoundException>(() => csvInfo.GetFirstCsv().SetCsvData(missing));
+            Assert.Throws<FileNotFoundException>(() => csvInfo.CreateCsv("new", missing));
+            Assert.Equal("old", System.Text.Encoding.UTF8.GetString(Read(csvInfo.GetCsv("old").GetCsvData)));
+
+            // A CSV created over another takes the old one's part with it.
+            csvInfo.CreateCsv("new", m_files.Write("new.csv", "new"));
+            m_package.Save(m_files.PathOf("saved.mmk"));
+            m_package.Dispose();
+            Assert.Single(m_files.PartNames(), name => name.EndsWith(".csv"));
+        }
+
+        [Fact]
+        public void PartsOfEveryDisposedPackageRefuseToWork()
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                GalsavoPackage package = new GalsavoPackage();
+                IPdfInfo pdfInfo = package.CreateDocument(AppType.MailMakingApp).CreatePdfInfo();
+                package.Dispose();
+                Assert.Throws<RPInvalidInstanseException>(() => pdfInfo.PdfCount);
+            }
+        }
+
+        [Fact]
         public void MailsCanBeAddedMovedCountedAndDeleted()
         {
             IMails mails = m_document.CreateMails();

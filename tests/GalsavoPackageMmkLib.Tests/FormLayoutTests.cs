@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Galsavo.Packaging.Mmk;
 using Galsavo.Packaging.Mmk.Csv;
@@ -209,7 +210,11 @@ namespace GalsavoPackageMmkLib.Tests
             m_form.AddImage();
             m_form.DeleteImage(3);
 
-            IFormLayout form = Reload();
+            // Saved and read back where the decimal separator is a comma.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            IFormLayout form;
+            try { form = Reload(); } finally { CultureInfo.CurrentCulture = culture; }
 
             Assert.Equal(3, form.ImageCount);
             front = form.GetImage(RegionType.FrontForm);
@@ -226,6 +231,9 @@ namespace GalsavoPackageMmkLib.Tests
             form.DeleteImage(RegionType.BackForm);
             Assert.Null(form.GetImage(RegionType.BackForm));
             Assert.Equal(RegionType.FullForm, form.GetImage(1).TargetRegion);
+            form.DeleteAllImage();
+            Assert.Equal(1, form.ImageCount);
+            form.DeleteImage(0);
             form.DeleteAllImage();
             Assert.Equal(1, form.ImageCount);
 

@@ -72,6 +72,38 @@ namespace GalsavoPackageMmkLib.Tests
         }
 
         [Fact]
+        public void SaveThatCannotWriteSaysSoAndFallsBackToTheOpenFileWhole()
+        {
+            string path = m_files.PathOf("saved.mmk");
+            using (GalsavoPackage package = new GalsavoPackage())
+            {
+                IDocument document = package.CreateDocument(AppType.MailMakingApp);
+                Assert.Throws<UnauthorizedAccessException>(() => package.Save(m_files.Dir));
+                Assert.True(package.IsModified);
+
+                document.GetCoreProperties().Title = "bell\u0007";
+                Assert.Throws<Exception>(() => package.Save(path));
+                Assert.True(package.IsModified);
+
+                document.GetCoreProperties().Title = "kept";
+                byte[] pdf = new byte[50000];
+                new Random(1).NextBytes(pdf);
+                document.CreatePdfInfo().CreatePdf("letter", m_files.Write("letter.pdf", pdf), null);
+                package.Save(path);
+                document.CreatePdfInfo();
+                // A target that cannot be opened sends the save to the package's own file.
+                package.Save(m_files.Dir);
+                Assert.Equal(path, package.PackagePath);
+            }
+            using (GalsavoPackage reloaded = new GalsavoPackage())
+            {
+                reloaded.Load(path);
+                Assert.Equal("kept", reloaded.GetDocument().GetCoreProperties().Title);
+                Assert.Equal(0, reloaded.GetDocument().GetPdfInfo().PdfCount);
+            }
+        }
+
+        [Fact]
         public void PackageThumbnailSurvivesSaveAndReload()
         {
             GalsavoPackage package = new GalsavoPackage();
@@ -97,12 +129,11 @@ namespace GalsavoPackageMmkLib.Tests
 
             manager.InitializeNewDomain(setup);
 
-            string libraryFolder = Path.GetDirectoryName(typeof(GalsavoAppDomainManager).Assembly.CodeBase);
+            string libraryFolder = Path.GetDirectoryName(typeof(GalsavoAppDomainManager).Assembly.Location);
             Assert.Equal(AppDomainManagerInitializationOptions.RegisterWithHost, manager.InitializationFlags);
             Assert.Equal("GalsavoPackageLib", setup.ApplicationName);
             Assert.Equal(libraryFolder, setup.PrivateBinPath);
-            // Mono roots a base given in URL form at the current folder when it is read back.
-            Assert.EndsWith(libraryFolder, setup.ApplicationBase);
+            Assert.Equal(libraryFolder, setup.ApplicationBase);
         }
     }
 }

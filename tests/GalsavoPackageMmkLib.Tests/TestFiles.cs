@@ -5,8 +5,7 @@ using System.Linq;
 using Galsavo.Packaging.Mmk;
 using Xunit;
 
-// GalsavoPackage keeps its work file path and temp folder in static state, so the tests run one
-// at a time.
+// GalsavoPackage keeps its temp folder in static state, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace GalsavoPackageMmkLib.Tests
