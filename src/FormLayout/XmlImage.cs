@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO.Packaging;
 using System.Windows;
 using System.Xml;
@@ -40,15 +39,12 @@ namespace Galsavo.Packaging.Mmk.FormLayout
         {
             get { return strCutRect; }
             // Expects four comma-separated numbers, X,Y,Width,Height, for example "10,20,100,50";
-            // fewer parts throw IndexOutOfRangeException and non-numbers throw FormatException.
+            // Rect.FromString reads them in the invariant culture that Rect.ToString writes; fewer
+            // parts throw ArgumentException and non-numbers throw FormatException.
             set 
             { 
                 strCutRect = value;
-                string[] ary = strCutRect.Split(',');
-                tempCutRect.X = Double.Parse(ary[0], CultureInfo.InvariantCulture);
-                tempCutRect.Y = Double.Parse(ary[1], CultureInfo.InvariantCulture);
-                tempCutRect.Width = Double.Parse(ary[2], CultureInfo.InvariantCulture);
-                tempCutRect.Height = Double.Parse(ary[3], CultureInfo.InvariantCulture);
+                tempCutRect = Rect.FromString(strCutRect);
             }
         }
 
@@ -79,9 +75,7 @@ namespace Galsavo.Packaging.Mmk.FormLayout
             { 
                 // Needs at least two comma-separated parts; parts after the second are ignored.
                 strPoint = value;
-                string[] ary = strPoint.Split(',');
-                tempPoint.X = Double.Parse(ary[0], CultureInfo.InvariantCulture);
-                tempPoint.Y = Double.Parse(ary[1], CultureInfo.InvariantCulture);
+                tempPoint = Point.FromString(strPoint);
             }
         }
 
@@ -108,11 +102,7 @@ namespace Galsavo.Packaging.Mmk.FormLayout
             set 
             {
                 strPasteRect = value;
-                string[] ary = strPasteRect.Split(',');
-                tempPasteRect.X = Double.Parse(ary[0], CultureInfo.InvariantCulture);
-                tempPasteRect.Y = Double.Parse(ary[1], CultureInfo.InvariantCulture);
-                tempPasteRect.Width = Double.Parse(ary[2], CultureInfo.InvariantCulture);
-                tempPasteRect.Height = Double.Parse(ary[3], CultureInfo.InvariantCulture);
+                tempPasteRect = Rect.FromString(strPasteRect);
             }
         }
 
