@@ -445,7 +445,7 @@ namespace Galsavo.Packaging.Mmk
           packNewFileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Open, FileAccess.ReadWrite, FileShare.None);
           // The candidate file is checked in a throwaway package first, so a bad file is rejected
           // before the current package is torn down.
-          using (newPackage = (ZipPackage)(Package.Open((System.IO.Stream)packNewFileStream, FileMode.Open, FileAccess.ReadWrite)))
+          using (newPackage = (ZipPackage)Package.Open(packNewFileStream, FileMode.Open, FileAccess.ReadWrite))
           {
             if (!CheckFormat(newPackage))
             {
@@ -603,7 +603,7 @@ namespace Galsavo.Packaging.Mmk
 
         // ドキュメントファイルの親子関係作成、ドキュメントパッケージの作成
         m_zipPackage.CreateRelationship(m_documentUri, TargetMode.Internal, PackageHelper.GetRelationshipTypeString(RelationshipType.Document));
-        PackagePart partDocument = (PackagePart)m_zipPackage.CreatePart(m_documentUri, PackageHelper.GetContentTypeString(ContentType.Document));
+        PackagePart partDocument = m_zipPackage.CreatePart(m_documentUri, PackageHelper.GetContentTypeString(ContentType.Document));
 
         // ドキュメント作成
         m_cashDocument = new ImpIDocument(this, partDocument);

@@ -178,10 +178,9 @@ namespace Galsavo.Packaging.Mmk
             foreach (PackageRelationship r in relations)
             {
                 rIds.Add(r.Id);
-                // Requires the package to be a ZipPackage, or the cast throws. Only targets
-                // present in the package are deleted, but the relationship is removed in every
-                // case.
-                if (((ZipPackage)m_packagePart.Package).PartExists(r.TargetUri))
+                // Only targets present in the package are deleted, but the relationship is removed
+                // in every case.
+                if (m_packagePart.Package.PartExists(r.TargetUri))
                 { m_packagePart.Package.DeletePart(r.TargetUri); }
             }
             foreach(string id in rIds)
@@ -249,7 +248,7 @@ namespace Galsavo.Packaging.Mmk
             foreach (PackageRelationship r in relations)
             {
                 rIds.Add(r.Id);
-                if (((ZipPackage)m_packagePart.Package).PartExists(r.TargetUri))
+                if (m_packagePart.Package.PartExists(r.TargetUri))
                 {
                     // The target's own related parts (PDF and CSV data, thumbnails) go with it,
                     // whether or not a wrapper of the target was ever read.

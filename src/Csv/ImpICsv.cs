@@ -53,7 +53,7 @@ namespace Galsavo.Packaging.Mmk.Csv
 
 					// With no matching relationship or no target part, nothing is written and the
 					// output file is not created.
-					if (packRel != null && ((ZipPackage)m_packagePart.Package).PartExists(packRel.TargetUri))
+					if (packRel != null && m_packagePart.Package.PartExists(packRel.TargetUri))
 					{
 						PackagePart csvPart = m_packagePart.Package.GetPart(packRel.TargetUri);
 						// FileMode.Create truncates an existing file at outputPath.
@@ -198,7 +198,7 @@ namespace Galsavo.Packaging.Mmk.Csv
 				if (packRel != null)
 				{
 					// The relationship is deleted even when its target part is already gone.
-					if (((ZipPackage)m_packagePart.Package).PartExists(packRel.TargetUri))
+					if (m_packagePart.Package.PartExists(packRel.TargetUri))
 					{
 						m_packagePart.Package.DeletePart(packRel.TargetUri);
 					}

@@ -56,7 +56,7 @@ namespace Galsavo.Packaging.Mmk.Document
                 if (m_cashPdfInfo == null)
                 {
                     // Only rel[0] is used; any further relationships of this type are ignored.
-                    if (((ZipPackage)m_packagePart.Package).PartExists(rel[0].TargetUri))
+                    if (m_packagePart.Package.PartExists(rel[0].TargetUri))
                     {
                         m_cashPdfInfo = new ImpIPdfInfo(m_packEntry, m_packagePart.Package.GetPart(rel[0].TargetUri));
                         // Parsed once, at first access; edits made through the wrapper live in the
@@ -81,7 +81,7 @@ namespace Galsavo.Packaging.Mmk.Document
             {
                 if (m_cashCsvInfo == null)
                 {
-                    if (((ZipPackage)m_packagePart.Package).PartExists(rel[0].TargetUri))
+                    if (m_packagePart.Package.PartExists(rel[0].TargetUri))
                     {
                         m_cashCsvInfo = new ImpICsvInfo(m_packEntry, m_packagePart.Package.GetPart(rel[0].TargetUri));
                         m_cashCsvInfo.ParseXML();
@@ -104,7 +104,7 @@ namespace Galsavo.Packaging.Mmk.Document
             {
                 if (m_cashMails == null)
                 {
-                    if (((ZipPackage)m_packagePart.Package).PartExists(rel[0].TargetUri))
+                    if (m_packagePart.Package.PartExists(rel[0].TargetUri))
                     {
                         m_cashMails = new ImpIMails(m_packEntry, m_packagePart.Package.GetPart(rel[0].TargetUri));
                         m_cashMails.ParseXML();
@@ -127,7 +127,7 @@ namespace Galsavo.Packaging.Mmk.Document
             {
                 if (m_cashFormLayout == null)
                 {
-                    if (((ZipPackage)m_packagePart.Package).PartExists(rel[0].TargetUri))
+                    if (m_packagePart.Package.PartExists(rel[0].TargetUri))
                     {
                         m_cashFormLayout = new ImpIFormLayout(m_packEntry, m_packagePart.Package.GetPart(rel[0].TargetUri));
                         m_cashFormLayout.ParseXML();

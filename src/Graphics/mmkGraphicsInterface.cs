@@ -181,9 +181,8 @@ namespace Galsavo.Packaging.Mmk.Graphics {
 
         public IBrushBase CopyBrush(IBrushBase brush) {
             if (brush != null) {
-                // Extra semicolon is an empty statement with no effect. The cast throws
-                // InvalidCastException for brushes not created by this library.
-                return ((ImpIBrushBase<TRoot>)brush).Clone(); ;
+                // The cast throws InvalidCastException for brushes not created by this library.
+                return ((ImpIBrushBase<TRoot>)brush).Clone();
             }
             else {
                 throw new System.ArgumentNullException("brush");
