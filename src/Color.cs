@@ -85,14 +85,14 @@ namespace Galsavo.Packaging.Mmk
 			// from ColorConverter, and a null string throws from Split.
 			System.Windows.Media.Color color = Colors.White;
 			bool noColor = false;
-			var tmp = colorString.Split(',');
+			var parts = colorString.Split(',');
 
-            if (tmp.Length >= 1)
+            if (parts.Length >= 1)
             {
-                color = (System.Windows.Media.Color)ColorConverter.ConvertFromString(tmp[0]);
+                color = (System.Windows.Media.Color)ColorConverter.ConvertFromString(parts[0]);
             }
             // A missing or unparsable flag leaves IsNoColor false.
-            if (tmp.Length >= 2 && bool.TryParse(tmp[1], out noColor) == false)
+            if (parts.Length >= 2 && bool.TryParse(parts[1], out noColor) == false)
             {
                 noColor = false;
             }

@@ -85,12 +85,12 @@ namespace Galsavo.Packaging.Mmk.Csv
 				string fileExtension = System.IO.Path.GetExtension(inputPath);
 				// A new GUID name per call keeps the new part from colliding with any part already
 				// in the package.
-				Uri imageUri = new Uri(m_csvDir + Guid.NewGuid().ToString() + fileExtension, UriKind.Relative);
-				PackagePart imagePart = m_packagePart.Package.CreatePart(imageUri, PackageHelper.GetContentTypeString(ContentType.Csv));
+				Uri csvUri = new Uri(m_csvDir + Guid.NewGuid().ToString() + fileExtension, UriKind.Relative);
+				PackagePart csvPart = m_packagePart.Package.CreatePart(csvUri, PackageHelper.GetContentTypeString(ContentType.Csv));
 
 				using (inputStream)
 				{
-					using (Stream outputStream = imagePart.GetStream(FileMode.Create, FileAccess.Write))
+					using (Stream outputStream = csvPart.GetStream(FileMode.Create, FileAccess.Write))
 					{
 						inputStream.CopyTo(outputStream);
 					}
@@ -98,8 +98,8 @@ namespace Galsavo.Packaging.Mmk.Csv
 
 				// The relationship is created only after the data is copied; its Id goes into
 				// Source, which GetCsvData and DeleteCsv look up.
-				PackageRelationship imageRelationShip = m_packagePart.CreateRelationship(imageUri, TargetMode.Internal, PackageHelper.GetRelationshipTypeString(RelationshipType.Csv));
-				m_element.Source = imageRelationShip.Id;
+				PackageRelationship csvRelationship = m_packagePart.CreateRelationship(csvUri, TargetMode.Internal, PackageHelper.GetRelationshipTypeString(RelationshipType.Csv));
+				m_element.Source = csvRelationship.Id;
 				Modified();
 			}
 		}

@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 namespace Galsavo.Packaging.Mmk.FormLayout
 {
     /// <summary>
-    /// An image placed on a form layout; each geometry is kept both as a WPF value and as its
+    /// An image placed on a form layout; each geometry is kept both as a value and as its
     /// serialized string so the two never drift apart.
     /// </summary>
     public class XmlImage : CloneableBase
@@ -18,33 +18,33 @@ namespace Galsavo.Packaging.Mmk.FormLayout
         /// <summary>
         /// Backing value and string start in step, so an untouched image serializes a zero CutRect.
         /// </summary>
-        Rect tempCutRect = new Rect(0, 0, 0, 0);
-        string strCutRect = new Rect(0, 0, 0, 0).ToString();
+        Rect cutRect = new Rect(0, 0, 0, 0);
+        string cutRectString = new Rect(0, 0, 0, 0).ToString();
 
         [XmlIgnore]
         public Rect CutRect
         {
-            get { return tempCutRect; }
+            get { return cutRect; }
             set 
             { 
-                tempCutRect = value;
+                cutRect = value;
                 // Rect.ToString writes invariant-culture numbers separated by commas, which the
                 // string setter below reads back.
-                strCutRect = tempCutRect.ToString();
+                cutRectString = cutRect.ToString();
             }
         }
 
         [XmlAttribute("CutRect")]
         public string CutRect_
         {
-            get { return strCutRect; }
+            get { return cutRectString; }
             // Expects four comma-separated numbers, X,Y,Width,Height, for example "10,20,100,50";
             // Rect.FromString reads them in the invariant culture that Rect.ToString writes; fewer
             // parts throw ArgumentException and non-numbers throw FormatException.
             set 
             { 
-                strCutRect = value;
-                tempCutRect = Rect.FromString(strCutRect);
+                cutRectString = value;
+                cutRect = Rect.FromString(cutRectString);
             }
         }
 
@@ -54,55 +54,55 @@ namespace Galsavo.Packaging.Mmk.FormLayout
         /// <summary>
         /// Offset serializes as "X, Y", for example "5, 7"; an untouched offset writes "0, 0".
         /// </summary>
-        Point tempPoint = new Point(0, 0);
-        string strPoint = new Point(0, 0).ToString();
+        Point offset = new Point(0, 0);
+        string offsetString = new Point(0, 0).ToString();
 
         [XmlIgnore]
         public Point Offset
         {
-            get { return tempPoint; }
+            get { return offset; }
             set 
             { 
-                tempPoint = value;
-                strPoint = tempPoint.ToString();
+                offset = value;
+                offsetString = offset.ToString();
             }
         }
         [XmlAttribute("Offset")]
         public string Offset_
         {
-            get { return strPoint; }
+            get { return offsetString; }
             set 
             { 
                 // Needs at least two comma-separated parts; parts after the second are ignored.
-                strPoint = value;
-                tempPoint = Point.FromString(strPoint);
+                offsetString = value;
+                offset = Point.FromString(offsetString);
             }
         }
 
-        Rect tempPasteRect = new Rect(0, 0, 0, 0);
-        string strPasteRect = new Rect(0, 0, 0, 0).ToString();
+        Rect pasteRect = new Rect(0, 0, 0, 0);
+        string pasteRectString = new Rect(0, 0, 0, 0).ToString();
 
         [XmlIgnore]
         public Rect PasteRect
         {
-            get { return tempPasteRect; }
+            get { return pasteRect; }
             set 
             {
-                tempPasteRect = value;
-                strPasteRect = tempPasteRect.ToString();
+                pasteRect = value;
+                pasteRectString = pasteRect.ToString();
             }
         }
 
         [XmlAttribute("PasteRect")]
         public string PasteRect_
         {
-            get { return strPasteRect; }
+            get { return pasteRectString; }
             // Same four-part format as CutRect_; the string is stored before parsing, so a parse
             // failure leaves it out of step with PasteRect.
             set 
             {
-                strPasteRect = value;
-                tempPasteRect = Rect.FromString(strPasteRect);
+                pasteRectString = value;
+                pasteRect = Rect.FromString(pasteRectString);
             }
         }
 

@@ -905,12 +905,12 @@ namespace Galsavo.Packaging.Mmk.Mails
         {
             if (m_element != null)
             {
-                int num = m_element.Pages.Count;
+                int pageCount = m_element.Pages.Count;
                 // minus counts the pages removed so far; i - minus maps the original position to
                 // the current index after earlier removals shift the list.
                 int minus = 0;  // for文でループしている間に減っていくカウントを補完する
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < pageCount; i++)
                 {
                     if (m_element[i - minus].PageType == PageType.Enclosure)
                     {
@@ -937,10 +937,10 @@ namespace Galsavo.Packaging.Mmk.Mails
         {
             if (m_element != null)
             {
-                int num = m_element.Pages.Count;
+                int pageCount = m_element.Pages.Count;
                 int minus = 0;  // for文でループしている間に減っていくカウントを補完する
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < pageCount; i++)
                 {
                     if (m_element[i - minus].PageType == PageType.Envelope)
                     {

@@ -175,10 +175,10 @@ namespace Galsavo.Packaging.Mmk.Pdf
         this.DeletePdf();
         // 格納先作成
         string ext = Path.GetExtension(inputPath);
-        Uri thumbnailUri = new Uri(m_pdfDir + System.Guid.NewGuid().ToString() + ext, UriKind.Relative);
+        Uri pdfUri = new Uri(m_pdfDir + System.Guid.NewGuid().ToString() + ext, UriKind.Relative);
 
         // 子台作成 パッケージ作成
-        PackagePart part = m_packagePart.Package.CreatePart(thumbnailUri, PackageHelper.GetContentTypeString(ContentType.Pdf));
+        PackagePart part = m_packagePart.Package.CreatePart(pdfUri, PackageHelper.GetContentTypeString(ContentType.Pdf));
 
         // ファイルコピー
         using (fs_read)
@@ -190,7 +190,7 @@ namespace Galsavo.Packaging.Mmk.Pdf
         }
 
         PackageRelationship rel = m_packagePart.CreateRelationship(
-                                      thumbnailUri,
+                                      pdfUri,
                                       TargetMode.Internal,
                                       PackageHelper.GetRelationshipTypeString(RelationshipType.Pdf)
                                       );
