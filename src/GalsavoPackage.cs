@@ -353,8 +353,7 @@ namespace Galsavo.Packaging.Mmk
       {
         // FileMode.Create truncates the destination at once, so the old file content is gone
         // before the copy below begins.
-        System.IO.FileStream NewfileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create, FileAccess.ReadWrite, FileShare.None);
-        m_packFileStream = NewfileStream;
+        m_packFileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create, FileAccess.ReadWrite, FileShare.None);
         // The recorded path always names the file that m_packFileStream holds.
         m_packagePath = filePath;
       }
@@ -373,46 +372,39 @@ namespace Galsavo.Packaging.Mmk
         }
       }
 
-      try
+      // Save progress runs 0, then 10 after commit, then 20 after flush, then 20 to 100 mapped
+      // from the copy; for example, copy progress 50 reports 60.
+      OnSaveProgress(0.0);
+      // ドキュメントをコミットする。
+      m_cashDocument.FileSpecVer = SuportFileSpecVer;
+      // The document XML must be written into its part before Flush, otherwise the zip on disk
+      // would hold the previous document content.
+      m_cashDocument.Commit();
+      OnSaveProgress(10.0);
+
+      // パッケージをフラッシュしてファイルに吐き出す
+      m_zipPackage.Flush();
+      OnSaveProgress(20.0);
+
+      // 吐かれたファイルの内容をコピーする。
+      long oldPosition = m_tempPackStream.Position;
+      // The whole work file is copied from its start, and the package's stream position is put
+      // back afterwards so the open ZipPackage keeps working on it.
+      m_tempPackStream.Seek(0, SeekOrigin.Begin);
+      m_packFileStream.Seek(0, SeekOrigin.Begin);
+      m_tempPackStream.ProgressCopyStream(m_packFileStream, progress =>
       {
-        // Save progress runs 0, then 10 after commit, then 20 after flush, then 20 to 100 mapped
-        // from the copy; for example, copy progress 50 reports 60.
-        OnSaveProgress(0.0);
-        // ドキュメントをコミットする。
-        m_cashDocument.FileSpecVer = SuportFileSpecVer;
-        // The document XML must be written into its part before Flush, otherwise the zip on disk
-        // would hold the previous document content.
-        m_cashDocument.Commit();
-        OnSaveProgress(10.0);
+        return OnSaveProgress(20.0 + progress * 0.8);
+      });
+      m_tempPackStream.Seek(oldPosition, SeekOrigin.Begin);
 
-        // パッケージをフラッシュしてファイルに吐き出す
-        m_zipPackage.Flush();
-        OnSaveProgress(20.0);
+      // ファイルのクローズはDispose。
+      // コミットしたのでfalseに
+      IsModified = false;
 
-        // 吐かれたファイルの内容をコピーする。
-        long oldPosition = m_tempPackStream.Position;
-        // The whole work file is copied from its start, and the package's stream position is put
-        // back afterwards so the open ZipPackage keeps working on it.
-        m_tempPackStream.Seek(0, SeekOrigin.Begin);
-        m_packFileStream.Seek(0, SeekOrigin.Begin);
-        m_tempPackStream.ProgressCopyStream(m_packFileStream, progress =>
-        {
-          return OnSaveProgress(20.0 + progress * 0.8);
-        });
-        m_tempPackStream.Seek(oldPosition, SeekOrigin.Begin);
-
-        // ファイルのクローズはDispose。
-        // コミットしたのでfalseに
-        IsModified = false;
-
-        // An error inside this block is rethrown, so a failed save is reported to the caller and
-        // IsModified stays true unless the failure came after it was cleared.
-        OnSaveProgress(100.0);
-      }
-      catch (Exception)
-      {
-        throw;
-      }
+      // An error above reaches the caller, so a failed save is reported and IsModified stays true
+      // unless the failure came after it was cleared.
+      OnSaveProgress(100.0);
     }
 
     /// <summary>
@@ -435,10 +427,10 @@ namespace Galsavo.Packaging.Mmk
 
       // 最初に一時ファイルじゃなかった時のみ
       // Xmlドキュメントのチェック読込
-      bool flag = filePath.Equals(m_packagePath);
+      bool isCurrentFile = filePath.Equals(m_packagePath);
       // When reopening the current path, the already-held exclusive stream is reused, because
       // opening the same file a second time with FileShare.None would fail.
-      if (!flag)
+      if (!isCurrentFile)
       {
         try
         {
@@ -483,7 +475,7 @@ namespace Galsavo.Packaging.Mmk
         OnDispose(true);
         // 子台が一時ファイル以外をOpenしていて、かつ
         // 一時ファイルとして新たなパッケージを作る際にはパッケージを解放する。
-        if (m_packFileStream != null && !flag)
+        if (m_packFileStream != null && !isCurrentFile)
         {
           // OnDispose never touches m_packFileStream, so the old file handle is closed here; when
           // the path is the same it is kept because it is the source.
