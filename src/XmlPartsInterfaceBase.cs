@@ -278,8 +278,7 @@ namespace Galsavo.Packaging.Mmk
             if (m_packagePart != null)
             {
                 PackageRelationshipCollection relations = m_packagePart.GetRelationshipsByType(PackageHelper.GetRelationshipTypeString(relType));
-                int cnt = relations.Count();
-                if (cnt > 0)
+                if (relations.Count() > 0)
                 {
                     rel = relations.ToArray();
                     return true;
