@@ -150,8 +150,7 @@ namespace Galsavo.Packaging.Mmk.Document
         {
             ValidateInstanse();
             RelationshipType relType = RelationshipType.PdfInfo;
-            // The old part is deleted whether or not it was read. Deletion runs before Dispose
-            // because it may go through the cached wrapper to remove that part's own related parts.
+            // The old part and its own related parts are deleted whether or not it was read.
             DeletePartAndRelationship(relType);
             if (m_cashPdfInfo != null)
             {
@@ -291,32 +290,6 @@ namespace Galsavo.Packaging.Mmk.Document
                 }
             }
             base.Dispose(blDisp);
-        }
-
-        /// <summary>
-        /// Child parts of the target are removed first, while its wrapper is still cached; the base
-        /// method then removes the part and the relationship.
-        /// </summary>
-        public override void DeletePartAndRelationship(RelationshipType relType)
-        {
-            if (relType == RelationshipType.PdfInfo && m_cashPdfInfo != null)
-            {
-                m_cashPdfInfo.DeleteAllRelationalPart();
-            }
-            else if (relType == RelationshipType.CsvInfo && m_cashCsvInfo != null)
-            {
-                m_cashCsvInfo.DeleteAllRelationalPart();
-            }
-            else if (relType == RelationshipType.Mails && m_cashMails != null)
-            {
-                m_cashMails.DeleteAllRelationalPart();
-            }
-            else if (relType == RelationshipType.FormLayout && m_cashFormLayout!= null)
-            {
-                m_cashFormLayout.DeleteAllRelationalPart();
-            }
-
-            base.DeletePartAndRelationship(relType);
         }
 
         /// <summary>
