@@ -250,11 +250,14 @@ namespace Galsavo.Packaging.Mmk
                 rIds.Add(r.Id);
                 if (m_packagePart.Package.PartExists(r.TargetUri))
                 {
-                    // The target's own related parts (PDF and CSV data, thumbnails) go with it,
-                    // whether or not a wrapper of the target was ever read.
-                    foreach (PackageRelationship child in m_packagePart.Package.GetPart(r.TargetUri).GetRelationships())
+                    // The target's own related parts (PDF and CSV data, thumbnails) and its relationships
+                    // to them go with it, whether or not a wrapper of the target was ever read; a part
+                    // created again at the same URI can't read relationships left behind.
+                    PackagePart target = m_packagePart.Package.GetPart(r.TargetUri);
+                    foreach (PackageRelationship child in target.GetRelationships().ToList())
                     {
                         if (m_packagePart.Package.PartExists(child.TargetUri)) { m_packagePart.Package.DeletePart(child.TargetUri); }
+                        target.DeleteRelationship(child.Id);
                     }
                     m_packagePart.Package.DeletePart(r.TargetUri);
                 }

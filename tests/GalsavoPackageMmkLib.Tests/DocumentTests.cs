@@ -385,5 +385,40 @@ namespace GalsavoPackageMmkLib.Tests
                 Assert.Equal(0, replaced.GetDocument().GetMails().MailCount);
             }
         }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ReplacedPdfInfoAndCsvInfoInALoadedDocumentTakeNewData(bool readFirst)
+        {
+            CreatePdfs();
+            m_document.CreateCsvInfo().CreateCsv("addresses", m_files.Write("a.csv", "old"));
+
+            using (GalsavoPackage reloaded = m_files.SaveAndReload(m_package))
+            {
+                IDocument document = reloaded.GetDocument();
+                if (readFirst)
+                {
+                    document.GetPdfInfo();
+                    document.GetCsvInfo();
+                }
+                document.CreatePdfInfo().CreatePdf("poster", m_files.Write("poster.pdf", FlyerPdf), m_files.Write("poster.png", Thumb));
+                document.CreateCsvInfo().CreateCsv("customers", m_files.Write("c.csv", "new"));
+                reloaded.Save(m_files.PathOf("replaced.mmk"));
+            }
+
+            string[] oldPdfs = m_files.PartNames().Where(name => name.EndsWith(".pdf")).ToArray();
+            Assert.Equal(2, oldPdfs.Length);
+            Assert.Empty(m_files.PartNames("replaced.mmk").Intersect(oldPdfs));
+            using (GalsavoPackage replaced = new GalsavoPackage())
+            {
+                replaced.Load(m_files.PathOf("replaced.mmk"));
+                IPdfInfo pdfInfo = replaced.GetDocument().GetPdfInfo();
+                Assert.Equal(1, pdfInfo.PdfCount);
+                Assert.Equal("poster", pdfInfo.GetPdfFromIndex(0).Name);
+                Assert.Equal(FlyerPdf, Read(pdfInfo.GetPdf("poster").GetPdfData));
+                Assert.Equal("new", System.Text.Encoding.UTF8.GetString(Read(replaced.GetDocument().GetCsvInfo().GetCsv("customers").GetCsvData)));
+            }
+        }
     }
 }
