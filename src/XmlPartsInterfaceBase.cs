@@ -170,9 +170,20 @@ namespace Galsavo.Packaging.Mmk
         /// </summary>
         public virtual void DeleteAllRelationalPart()
         {
+            DeleteRelationalParts(m_packagePart);
+
+            // The package is flagged as changed even when there were no relationships.
+            this.Modified();
+        }
+
+        /// <summary>
+        /// 指定したパートが関連づける実体、関連付けの情報を破棄する
+        /// </summary>
+        protected static void DeleteRelationalParts(PackagePart part)
+        {
             // Ids are collected first and the relationships are deleted only after the loop,
             // because the collection being enumerated must not change during enumeration.
-            PackageRelationshipCollection relations = m_packagePart.GetRelationships();
+            PackageRelationshipCollection relations = part.GetRelationships();
             List<string> rIds = new List<string>();
             
             foreach (PackageRelationship r in relations)
@@ -180,16 +191,13 @@ namespace Galsavo.Packaging.Mmk
                 rIds.Add(r.Id);
                 // Only targets present in the package are deleted, but the relationship is removed
                 // in every case.
-                if (m_packagePart.Package.PartExists(r.TargetUri))
-                { m_packagePart.Package.DeletePart(r.TargetUri); }
+                if (part.Package.PartExists(r.TargetUri))
+                { part.Package.DeletePart(r.TargetUri); }
             }
             foreach(string id in rIds)
             {
-                m_packagePart.DeleteRelationship(id);
+                part.DeleteRelationship(id);
             }
-
-            // The package is flagged as changed even when there were no relationships.
-            this.Modified();
         }
 
         /// <summary>
@@ -253,12 +261,7 @@ namespace Galsavo.Packaging.Mmk
                     // The target's own related parts (PDF and CSV data, thumbnails) and its relationships
                     // to them go with it, whether or not a wrapper of the target was ever read; a part
                     // created again at the same URI can't read relationships left behind.
-                    PackagePart target = m_packagePart.Package.GetPart(r.TargetUri);
-                    foreach (PackageRelationship child in target.GetRelationships().ToList())
-                    {
-                        if (m_packagePart.Package.PartExists(child.TargetUri)) { m_packagePart.Package.DeletePart(child.TargetUri); }
-                        target.DeleteRelationship(child.Id);
-                    }
+                    DeleteRelationalParts(m_packagePart.Package.GetPart(r.TargetUri));
                     m_packagePart.Package.DeletePart(r.TargetUri);
                 }
             }
